@@ -36,9 +36,6 @@ public class movment : MonoBehaviour
         if(gm.pole[x1, y1] == null) return;
             GameObject nextPosition = gm.pole[x1, y1];
 
-            int lastX = x;
-            int lastY = y;
-
             if (nextPosition.tag == "Zed" || nextPosition.tag == "Bomba")//Natrefil jsem na stenu anebo braniciho pred bombou
             {
                 if(nextPosition.GetComponentInChildren<TextMesh>() == null && !gm.safeMode){
@@ -54,10 +51,8 @@ public class movment : MonoBehaviour
                 // but costs nothing, otherwise it costs only one point.
                 if(gm.safeMode){
                     if(nextPosition.GetComponentInChildren<TextMesh>() == null) return;
-                    if(energy - zraneni < 0){
-                    x = lastX;
-                    y = lastY;
-                    }else energy--;
+                    if(energy - zraneni < 0) return;
+                    energy--;
                 }else{
                     energy -= zraneni;
                 }

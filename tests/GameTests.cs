@@ -84,6 +84,15 @@ public class GameTests
     }
 
     [Fact]
+    public void SafeModeStopsBeforeATooDearWallAndChargesOneForAPayableOne()
+    {
+        var player = Load("Z5,V,Z1,V", 2, 2, 4);
+        Run("safe");
+        Move(player, "left", 1, 2);
+        Move(player, "right", 2, 1);
+    }
+
+    [Fact]
     public void TheCanvasGetsTheMainCamera() =>
         Assert.Same(GameObject.FindWithTag("MainCamera").GetComponent<Camera>(), Program.canvas.worldCamera);
 }
