@@ -67,7 +67,7 @@ public class GameManager : MonoBehaviour
                 if(row[j].Contains("Z")) 
                 {
                     string text = row[j].Substring(1);
-                    if(text == null)
+                    if(text == "")
                         place(zed, j, i);
                     else
                         place(zed, j, i, text);
@@ -76,7 +76,7 @@ public class GameManager : MonoBehaviour
                  if(row[j].Contains("B")) 
                 {
                     string text = row[j].Substring(1);
-                    if(text == null)
+                    if(text == "")
                         place(bomba, j, i);
                     else
                         place(bomba, j, i, text);

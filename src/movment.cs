@@ -43,7 +43,7 @@ public class movment : MonoBehaviour
                 }
                 // The tile's number is the damage; an unlabeled wall or bomb keeps -1.
                 int zraneni = -1;
-                if((nextPosition.GetComponentInChildren<TextMesh>().text != null))
+                if(nextPosition.GetComponentInChildren<TextMesh>() != null)
                 {
                     zraneni = int.Parse(nextPosition.GetComponentInChildren<TextMesh>().text);  
                 }

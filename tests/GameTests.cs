@@ -7,10 +7,14 @@ public class GameTests
 {
     public GameTests() => Program.Start();
 
-    static void Run(string command, string typed = "")
+    /// <summary>Types the command, and what a prompt reads; returns what the game printed.</summary>
+    static string Run(string command, string typed = "")
     {
+        var printed = new StringWriter();
         System.Console.SetIn(new StringReader(typed));
+        System.Console.SetOut(printed);
         Program.Command(command);
+        return printed.ToString();
     }
 
     /// <summary>Loads a one-row map from the main menu, START and CIL given as columns.</summary>
@@ -27,7 +31,7 @@ public class GameTests
 
     static void Move(movment player, string key, int x, int energy)
     {
-        Run(key);
+        Assert.DoesNotContain("Exception", Run(key));
         Assert.Equal((x, energy), (player.x, player.energy));
         Assert.Equal(x, player.transform.position.x);
     }
@@ -35,7 +39,7 @@ public class GameTests
     [Fact]
     public void LoadingAMapLaysItOutAndHidesTheMenu()
     {
-        Run("load", "");
+        Assert.Contains("ArgumentException", Run("load", ""));
         Assert.True(Program.menu.gameObject.activeSelf);
 
         Run("load", "map.json");
@@ -90,6 +94,17 @@ public class GameTests
         Run("safe");
         Move(player, "left", 1, 2);
         Move(player, "right", 2, 1);
+    }
+
+    [Fact]
+    public void AWallOrBombWithoutANumberEndsTheGameOrStopsInSafeMode()
+    {
+        var player = Load("Z,V,B,V", 2, 3, 4);
+        Run("safe");
+        Move(player, "right", 1, 3);
+        Run("safe");
+        Run("left");
+        Assert.Equal("Konec", Program.gm.win_end.text);
     }
 
     [Fact]
