@@ -7,6 +7,8 @@ using UnityEngine.UI;
 
 public static class Program
 {
+    const string Help = "Commands: up, down, left, right, load, safe, restart";
+
     public static Canvas canvas;
     public static GameManager gm;
     public static MainMenu menu;
@@ -14,7 +16,7 @@ public static class Program
     public static void Main()
     {
         Start();
-        Console.WriteLine("Commands: up, down, left, right, load, safe, restart");
+        Console.WriteLine(Help);
         for (string line; (line = Console.ReadLine()) != null;)
         {
             Command(line.Trim());
@@ -74,7 +76,7 @@ public static class Program
                 case "load" when menu.gameObject.activeSelf: menu.LoadMap(); break;
                 case "safe": gm.safe.isOn = !gm.safe.isOn; break;
                 case "restart": gm.Restart(); break;
-                default: Console.WriteLine("Commands: up, down, left, right, load, safe, restart"); break;
+                default: Console.WriteLine(Help); break;
             }
         }
         catch (Exception e)
