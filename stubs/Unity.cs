@@ -38,7 +38,6 @@ namespace UnityEngine
     {
         public string tag;
         public Transform transform;
-        internal bool active = true;
         internal List<Component> components = new List<Component>();
 
         public GameObject()
@@ -47,8 +46,8 @@ namespace UnityEngine
             Engine.scene.Add(this);
         }
 
-        public bool activeSelf => active;
-        public void SetActive(bool value) => active = value;
+        public bool activeSelf { get; private set; } = true;
+        public void SetActive(bool value) => activeSelf = value;
         public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
         public T GetComponentInChildren<T>() where T : Component => GetComponent<T>();
 
@@ -61,7 +60,7 @@ namespace UnityEngine
 
         public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
         public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.scene.Where(o => o.active && o.tag == tag).ToArray();
+        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.scene.Where(o => o.activeSelf && o.tag == tag).ToArray();
     }
 
     public class Component : Object
@@ -152,7 +151,7 @@ namespace UnityEngine
         }
 
         static List<MonoBehaviour> Behaviours() =>
-            scene.Where(o => o.active).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
+            scene.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
 
         static void Call(MonoBehaviour b, string method)
         {
