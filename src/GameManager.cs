@@ -55,10 +55,9 @@ public class GameManager : MonoBehaviour
                 if (row[j].Contains("J"))
                 {
                     // Substring(1) drops the type letter; the rest is the number shown on the
-                    // tile, so "J5" shows "5". It never yields null, so the single-argument
-                    // overload is not reached here.
+                    // tile, so "J5" shows "5", and a bare "J" gets no label.
                     string text = row[j].Substring(1);
-                    if(text == null)
+                    if(text == "")
                         place(jidlo, j, i);
                     else
                         place(jidlo, j, i, text);

@@ -27,13 +27,13 @@ public class movment : MonoBehaviour
     }
 
     /// <summary>
-    /// x1 and y1 are grid indices; a move off the grid throws when indexing pole.
+    /// x1 and y1 are grid indices; a move off the grid is blocked like a blank cell.
     /// </summary>
     public void pohyb(int x1, int y1){
 
         if(!canMove) return;
-        // Empty or unplaced cells block movement without costing energy.
-        if(gm.pole[x1, y1] == null) return;
+        // Cells off the grid, empty or unplaced block movement without costing energy.
+        if(x1 < 0 || y1 < 0 || x1 >= gm.pole.GetLength(0) || y1 >= gm.pole.GetLength(1) || gm.pole[x1, y1] == null) return;
             GameObject nextPosition = gm.pole[x1, y1];
 
             if (nextPosition.tag == "Zed" || nextPosition.tag == "Bomba")//Natrefil jsem na stenu anebo braniciho pred bombou
@@ -59,10 +59,13 @@ public class movment : MonoBehaviour
                 
             }else energy--;
 
-            if (nextPosition.tag == "Jidlo")
+            // Food without a number adds nothing; eaten food leaves an empty tile, so it counts once.
+            if (nextPosition.tag == "Jidlo" && nextPosition.GetComponentInChildren<TextMesh>() != null)
             {
                 int energyPlus = int.Parse(nextPosition.GetComponentInChildren<TextMesh>().text);
                 energy += energyPlus;
+                Destroy(nextPosition);
+                gm.place(gm.prazdno, x1, y1);
             }
 
             // The position is committed after all energy changes, so ending and winning see the
@@ -78,8 +81,8 @@ public class movment : MonoBehaviour
             {
                 gm.TheEnd(this.gameObject);
             }
-
-            if (nextPosition.tag == "Cil")
+            // A step that ends the game is not a win, even on the goal.
+            else if (nextPosition.tag == "Cil")
             {
                 gm.Win(this.gameObject);
             }

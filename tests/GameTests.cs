@@ -54,10 +54,12 @@ public class GameTests
     }
 
     [Fact]
-    public void MovingSpendsEnergyAndReachingCilWins()
+    public void MovingSpendsEnergyFoodCountsOnceAndReachingCilWins()
     {
-        var player = Load("-,V,J3,Z2,B4,V", 2, 5, 6);
-        Move(player, "left", 1, 5);
+        var player = Load("-,V,J3,Z2,B4,V", 2, 7, 6);
+        Move(player, "left", 1, 7);
+        Move(player, "right", 2, 9);
+        Move(player, "left", 1, 8);
         Move(player, "right", 2, 7);
         Move(player, "right", 3, 5);
         Move(player, "right", 4, 1);
@@ -67,13 +69,13 @@ public class GameTests
     }
 
     [Fact]
-    public void EnergyBelowZeroEndsTheGameAndStopsMoves()
+    public void EnergyBelowZeroEndsTheGameEvenOnCilAndStopsMoves()
     {
-        var player = Load("V,Z5,V,V", 1, 2, 4);
-        Move(player, "right", 1, -3);
+        var player = Load("V,V", 1, 0, 2);
+        Move(player, "right", 1, -1);
         Assert.True(Program.gm.win_end.enabled);
         Assert.Equal("Konec", Program.gm.win_end.text);
-        Move(player, "right", 1, -3);
+        Move(player, "left", 1, -1);
     }
 
     [Fact]
@@ -97,13 +99,15 @@ public class GameTests
     }
 
     [Fact]
-    public void AWallOrBombWithoutANumberEndsTheGameOrStopsInSafeMode()
+    public void ATileWithoutANumberAddsNothingEndsTheGameOrStopsInSafeMode()
     {
-        var player = Load("Z,V,B,V", 2, 3, 4);
+        var player = Load("B,J,V,Z,V", 3, 3, 5);
         Run("safe");
-        Move(player, "right", 1, 3);
+        Move(player, "left", 1, 2);
+        Move(player, "left", 1, 2);
         Run("safe");
-        Run("left");
+        Move(player, "right", 2, 1);
+        Run("right");
         Assert.Equal("Konec", Program.gm.win_end.text);
     }
 
