@@ -1,6 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
+#if UNITY_EDITOR
 using UnityEditor;
+#endif
 using Newtonsoft.Json;
 
 public class GameManager : MonoBehaviour
@@ -176,9 +178,14 @@ public class GameManager : MonoBehaviour
 
     }
     public void LoadMap(){
-            // EditorUtility only exists inside the Unity editor.
+            // EditorUtility only exists inside the Unity editor; a player has no file panel, and
+            // an empty path (a cancelled panel) loads nothing.
+#if UNITY_EDITOR
             string path = EditorUtility.OpenFilePanel("Open MAP", "", "json");
-            
+#else
+            string path = "";
+#endif
+            if(path == "") return;
             string json = System.IO.File.ReadAllText(path);
             Debug.Log (path);
             MapJSON mapJson = JsonConvert.DeserializeObject<MapJSON>(json);
@@ -188,8 +195,9 @@ public class GameManager : MonoBehaviour
         // Goes through the object tagged GameManager rather than this instance.
         GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManager>().RemoveObjects();
         GameObject.FindWithTag("GameManager").GetComponent<GameManager>().generateMap(map);
-        // Deactivating the menu makes later FindWithTag("MainMenu") calls return null.
-        GameObject.FindWithTag("MainMenu").SetActive(false);
+        // Deactivating the menu makes later FindWithTag("MainMenu") calls return null, so a later
+        // load skips it.
+        GameObject.FindWithTag("MainMenu")?.SetActive(false);
         GameObject.FindWithTag("GameManager").GetComponent<GameManager>().Energy.enabled = true;
         GameObject.FindWithTag("GameManager").GetComponent<GameManager>().Energy.text = "Energie: " + map.START["E"];
     }

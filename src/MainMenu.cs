@@ -1,5 +1,7 @@
 using UnityEngine;
+#if UNITY_EDITOR
 using UnityEditor;
+#endif
 using UnityEngine.UI;
 using Newtonsoft.Json;
 
@@ -9,9 +11,14 @@ public class MainMenu : MonoBehaviour
     
 
     public void LoadMap(){
-            // EditorUtility only exists inside the Unity editor.
+            // EditorUtility only exists inside the Unity editor; a player has no file panel, and
+            // an empty path (a cancelled panel) loads nothing.
+#if UNITY_EDITOR
             string path = EditorUtility.OpenFilePanel("Open MAP", "", "json");
-            
+#else
+            string path = "";
+#endif
+            if(path == "") return;
             string json = System.IO.File.ReadAllText(path);
             Debug.Log (path);
             MapJSON mapJson = JsonConvert.DeserializeObject<MapJSON>(json);

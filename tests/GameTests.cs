@@ -39,7 +39,7 @@ public class GameTests
     [Fact]
     public void LoadingAMapLaysItOutAndHidesTheMenu()
     {
-        Assert.Contains("ArgumentException", Run("load", ""));
+        Assert.DoesNotContain("Exception", Run("load", ""));
         Assert.True(Program.menu.gameObject.activeSelf);
 
         Run("load", "map.json");
