@@ -149,31 +149,31 @@ public class GameManager : MonoBehaviour
         Destroy(GameObject.FindGameObjectWithTag("Cil"));
         Destroy(GameObject.FindGameObjectWithTag("Player"));
         
-        GameObject[] gameObjects;
-        gameObjects = GameObject.FindGameObjectsWithTag("Zed");
-        GameObject[] gameObjects1;
-        gameObjects1 = GameObject.FindGameObjectsWithTag("Bomba");
-        GameObject[] gameObjects2;
-        gameObjects2 = GameObject.FindGameObjectsWithTag("Jidlo");
+        GameObject[] walls;
+        walls = GameObject.FindGameObjectsWithTag("Zed");
+        GameObject[] bombs;
+        bombs = GameObject.FindGameObjectsWithTag("Bomba");
+        GameObject[] food;
+        food = GameObject.FindGameObjectsWithTag("Jidlo");
 
-        GameObject[] gameObjects3;
-        gameObjects3 = GameObject.FindGameObjectsWithTag("Prazdne");
+        GameObject[] empties;
+        empties = GameObject.FindGameObjectsWithTag("Prazdne");
 
-        for (int i = 0; i < gameObjects.Length; i++)
+        for (int i = 0; i < walls.Length; i++)
         {
-            Destroy(gameObjects[i]);
+            Destroy(walls[i]);
         }
-        for (int i = 0; i < gameObjects1.Length; i++)
+        for (int i = 0; i < bombs.Length; i++)
         {
-            Destroy(gameObjects1[i]);
+            Destroy(bombs[i]);
         }
-        for (int i = 0; i < gameObjects2.Length; i++)
+        for (int i = 0; i < food.Length; i++)
         {
-            Destroy(gameObjects2[i]);
+            Destroy(food[i]);
         }
-        for (int i = 0; i < gameObjects3.Length; i++)
+        for (int i = 0; i < empties.Length; i++)
         {
-            Destroy(gameObjects3[i]);
+            Destroy(empties[i]);
         }
 
     }
