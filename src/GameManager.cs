@@ -112,8 +112,7 @@ public class GameManager : MonoBehaviour
     public GameObject place(GameObject obj, int x, int y, string text)
     {
         GameObject aktual = Instantiate(obj, new Vector3(startPosition.transform.position.x + x, startPosition.transform.position.y - y, 0), Quaternion.identity);
-        TextMesh T = aktual.GetComponentInChildren<TextMesh>();
-        T.text = text;
+        aktual.GetComponentInChildren<TextMesh>().text = text;
 
         pole[x, y] = aktual;
 
