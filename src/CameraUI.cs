@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class CameraUI : MonoBehaviour
 {
-    private Canvas c;
+    private Canvas canvas;
     /// <summary>
     /// Assigns the main camera as the canvas's event and render camera once, at startup.
     /// </summary>
     public void Start() {
-        c = GetComponent<Canvas>();
-        c.worldCamera = Camera.main;
+        canvas = GetComponent<Canvas>();
+        canvas.worldCamera = Camera.main;
     }
 }
